@@ -6,6 +6,7 @@
  */
 using System;
 using System.Collections.Generic;
+using Obsalin.Entities;
 
 namespace Obsalin
 {

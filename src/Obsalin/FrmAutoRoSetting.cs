@@ -2,10 +2,8 @@ namespace Obsalin
 {
     using AngleSharp;
     using AngleSharp.Html.Dom;
-    using Mapster;
     using Microsoft.Extensions.Logging;
     using Microsoft.Web.WebView2.Core;
-    using Microsoft.Web.WebView2.DevToolsProtocolExtension;
     using Microsoft.Web.WebView2.WinForms;
     using Newtonsoft.Json;
     using Obsalin.Entities;
@@ -17,7 +15,6 @@ namespace Obsalin
     using System.Linq;
     using System.Security.Policy;
     using System.Windows.Forms;
-    using WebView2.DevTools.Dom;
 
     public partial class FrmAutoRoSetting : UIEditForm
     {
@@ -168,7 +165,7 @@ namespace Obsalin
             LblOptions.Text = obj.Options;
             IsSaveOnlyHasPhone.Text = obj.IsSaveOnlyHasPhone;
             LblInterval.Text = obj.Interval;
-            LblIntervalList.Text = obj.GetDetail;
+            LblIntervalList.Text = obj.GetList;
             LblIntervalNextPage.Text = obj.NextPage;
             LblIntervalDetail.Text = obj.GetDetail;
             LblSecond1.Text = obj.Seconds;
@@ -190,7 +187,7 @@ namespace Obsalin
                     var nums = StringHelper.GetBetween(PhoneFormat.Text, ")", "准盈准盟");
                     if (!string.IsNullOrEmpty(FilterPhoneInitial.Text))
                     {
-                        var phones = FilterPhoneInitial.Text.Split("婢届嚵", StringSplitOptions.None);
+                        var phones = FilterPhoneInitial.Text.Split(new[] { "婢届嚵" }, StringSplitOptions.None);
                         var arr = new List<string>();
                         foreach (var phone in phones) arr.Add($"{nums}{phone}귻귻");
                         text = string.Join("噔噘", arr);

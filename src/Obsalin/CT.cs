@@ -1,0 +1,25 @@
+/*
+ * The program's texts, in English by default.
+ */
+using Sunny.UI;
+
+namespace Obsalin
+{
+    public class CT : BaseConfig<CT>
+    {
+        public string Options { get; set; } = "Options";
+        public string Filters { get; set; } = "Filters";
+        public string Login { get; set; } = "Login";
+        public string Username { get; set; } = "Username";
+        public string Password { get; set; } = "Password";
+        public string IsSaveOnlyHasPhone { get; set; } = "Save only leads that have a phone";
+        public string Interval { get; set; } = "Intervals";
+        public string GetList { get; set; } = "Next round";
+        public string GetDetail { get; set; } = "Get detail";
+        public string NextPage { get; set; } = "Next page";
+        public string Seconds { get; set; } = "seconds";
+        public string FilterBlockedUrls { get; set; } = "Blocked URLs";
+        public string ResetDefault { get; set; } = "Reset to defaults";
+        public string PhoneInitial { get; set; } = "Phone initials";
+    }
+}
