@@ -116,8 +116,9 @@ namespace Obsalin
                 if (IntervalNextPageMax.Text == "") IntervalNextPageMax.Text = "5";
                 if (IntervalDetailMin.Text == "") IntervalDetailMin.Text = "16";
                 if (IntervalDetailMax.Text == "") IntervalDetailMax.Text = "18";
-                if (StringHelper.Right(FilterUrls.Text, 1) == ",\n") FilterUrls.Text = StringHelper.Left(FilterUrls.Text, FilterUrls.Text.Length - 1);
+                if (StringHelper.Right(FilterUrls.Text, 1) == ",") FilterUrls.Text = StringHelper.Left(FilterUrls.Text, FilterUrls.Text.Length - 1);
                 val = 3;
+                foreach (var box in new[] { IntervalListMin, IntervalListMax, IntervalNextPageMin, IntervalNextPageMax, IntervalDetailMin, IntervalDetailMax }) Convert.ToInt32(box.Text);
                 Session.Cfg.IsSaveOnlyHasPhone = IsSaveOnlyHasPhone.Checked;
                 Session.Cfg.IntervalListMin = Convert.ToInt32(IntervalListMin.Text);
                 Session.Cfg.IntervalListMax = Convert.ToInt32(IntervalListMax.Text);
@@ -131,6 +132,7 @@ namespace Obsalin
             catch (Exception ex)
             {
                 App.Debug($"{val} - {ex.Message}", "FrmInstagramSetting.btnOK_Click");
+                DialogResult = DialogResult.None;
             }
         }
 

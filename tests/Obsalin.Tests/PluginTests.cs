@@ -87,11 +87,12 @@ namespace Obsalin.Tests
             ((Button)Find("BtnReset")).PerformClick();
             Assert.Equal("E164 1 5 ", Fields());
 
-            // Letters stop OK at their box: the boxes before it are stored, the rest stay.
+            // Letters keep the dialog open and store no box.
             Find("IntervalListMin").Text = "";
             Find("IntervalNextPageMin").Text = "x";
             ((Button)dialog.AcceptButton).PerformClick();
-            Assert.Equal("60 5 9 7 spam", Cfg());
+            Assert.Equal("1 5 9 7 spam", Cfg());
+            Assert.Equal(DialogResult.None, dialog.DialogResult);
             Assert.Contains("btnOK_Click", File.ReadAllText("debug.log"));
 
             Find("IntervalNextPageMin").Text = "";
