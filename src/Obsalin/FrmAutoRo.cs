@@ -135,7 +135,7 @@ namespace Obsalin
 
         private static Task Wait(int min, int max)
         {
-            return Task.Delay(1000 * Rnd.Next(min, max + 1));
+            return Task.Delay(1000 * Rnd.Next(Math.Min(min, max), max + 1));
         }
 
         // Original, or a format libphonenumber does not know, keeps the phone as read.

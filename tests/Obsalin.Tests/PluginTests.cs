@@ -40,7 +40,7 @@ namespace Obsalin.Tests
                 var plugin = new AppPlugin(new Account { Code = "RO1", Id = 1 }, null);
                 var session = plugin.FrmPlugin.Session;
                 plugin.FrmPlugin.Controls.Find("Keyword", true)[0].Text = "telefon";
-                session.Cfg = new AppSettings { FilterPhoneInitial = "+40", IsSaveOnlyHasPhone = true, FilterUrls = "spam", IntervalListMax = 1, IntervalNextPageMin = 0, IntervalNextPageMax = 0, IntervalDetailMin = 0, IntervalDetailMax = 0 };
+                session.Cfg = new AppSettings { FilterPhoneInitial = "+40", IsSaveOnlyHasPhone = true, FilterUrls = "spam", IntervalListMax = 1, IntervalNextPageMin = 0, IntervalNextPageMax = 0, IntervalDetailMin = 2, IntervalDetailMax = 0 };
                 plugin.Start();
                 Round(session);
                 // A foreign phone and no phone are ignored; the blocked URL, the title the keyword
@@ -100,7 +100,7 @@ namespace Obsalin.Tests
             Assert.Equal("60 5 4 5 ", Cfg());
         }
 
-        // Pumps the window's messages until the session takes the next round's results.
+        // Pumps messages until the session takes the next round's results.
         private static void Round(AppSession session)
         {
             var results = session.Results;
