@@ -65,7 +65,7 @@ namespace Obsalin
                 if (field.GetValue(this) is Control control) control.Name = field.Name;
             }
             ClientSize = new Size(470, 475);
-            Load += FrmInstagramSetting_Load;
+            Load += FrmAutoRoSetting_Load;
             PhoneFormat.SelectedIndexChanged += PhoneFormat_SelectedIndexChanged;
             FilterPhoneInitial.TextChanged += FilterPhoneInitial_TextChanged;
             IsSaveOnlyHasPhone.CheckedChanged += IsSaveOnlyHasPhone_CheckedChanged;

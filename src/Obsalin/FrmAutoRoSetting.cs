@@ -83,7 +83,7 @@ namespace Obsalin
             if (SdhInit) SetFilterPhoneInitial();
         }
         
-        private void FrmInstagramSetting_Load(object sender, EventArgs e)
+        private void FrmAutoRoSetting_Load(object sender, EventArgs e)
         {
             SetCfg(Session.Cfg);
             SdhInit = true;
@@ -131,7 +131,7 @@ namespace Obsalin
             }
             catch (Exception ex)
             {
-                App.Debug($"{val} - {ex.Message}", "FrmInstagramSetting.btnOK_Click");
+                App.Debug($"{val} - {ex.Message}", "FrmAutoRoSetting.btnOK_Click");
                 DialogResult = DialogResult.None;
             }
         }
@@ -197,7 +197,7 @@ namespace Obsalin
                 }
             } catch (Exception ex)
             {
-                App.Debug("∌❝❝❟❰❵❝❼❫❉❱❶❷❼❐❷❰❝❰❸❵⢣⢹" + ex.Message, "FrmInstagramSetting.SetFilterPhoneInitial");
+                App.Debug("∌❝❝❟❰❵❝❼❫❉❱❶❷❼❐❷❰❝❰❸❵⢣⢹" + ex.Message, "FrmAutoRoSetting.SetFilterPhoneInitial");
             }
             FilterPhoneInitialInfo.Text = $"{text}즿졣{Sunny.UI.BaseConfig<CT>.Current.PhoneInitial}";
         }
