@@ -2,12 +2,7 @@
  * Wraps one account's automation window and the template window that hosts it behind the plugin
  * interface, forwarding start, stop and counter resets to the automation window.
  */
-using Microsoft.Web.WebView2.WinForms;
-using System.Net.Http;
-using System.Net.Http.Headers;
-using System.Security.Cryptography;
 using System.Threading.Tasks;
-using System.Windows.Forms;
 
 
 namespace Obsalin

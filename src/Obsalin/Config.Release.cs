@@ -1,6 +1,3 @@
-using Obsalin;
-using System.Security.Cryptography;
-
 namespace Obsalin
 {
     public class AppSettings

@@ -1,19 +1,9 @@
 namespace Obsalin
 {
-    using AngleSharp;
-    using AngleSharp.Html.Dom;
-    using Microsoft.Extensions.Logging;
-    using Microsoft.Web.WebView2.Core;
-    using Microsoft.Web.WebView2.WinForms;
-    using Newtonsoft.Json;
-    using Obsalin.Entities;
     using Sunny.UI;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
-    using System.Diagnostics;
-    using System.Linq;
-    using System.Security.Policy;
     using System.Windows.Forms;
 
     public partial class FrmAutoRoSetting : UIEditForm
