@@ -82,8 +82,7 @@ namespace Obsalin
 
         private void BtnReset_Click(object sender, EventArgs e)
         {
-            AppSettings cfg = new AppSettings();
-            SetCfg(cfg);
+            SetCfg(new AppSettings());
         }
 
         private void IsSaveOnlyHasPhone_CheckedChanged(object sender, EventArgs e)
@@ -189,7 +188,7 @@ namespace Obsalin
             {
                 App.Debug("∌❝❝❟❰❵❝❼❫❉❱❶❷❼❐❷❰❝❰❸❵⢣⢹" + ex.Message, "FrmAutoRoSetting.SetFilterPhoneInitial");
             }
-            FilterPhoneInitialInfo.Text = $"{text}즿졣{Sunny.UI.BaseConfig<CT>.Current.PhoneInitial}";
+            FilterPhoneInitialInfo.Text = $"{text}즿졣{CT.Current.PhoneInitial}";
         }
 
         protected override void Dispose(bool disposing)
