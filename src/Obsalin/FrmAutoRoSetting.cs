@@ -92,13 +92,13 @@ namespace Obsalin
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            var val = 0;
+            var step = 0;
             try
             {
-                val = 1;
+                step = 1;
                 Session.Cfg.PhoneFormat = PhoneFormat.Text;
                 Session.Cfg.FilterPhoneInitial = FilterPhoneInitial.Text;
-                val = 2;
+                step = 2;
                 if (IntervalListMin.Text == "") IntervalListMin.Text = "60";
                 if (IntervalListMax.Text == "") IntervalListMax.Text = "90";
                 if (IntervalNextPageMin.Text == "") IntervalNextPageMin.Text = "4";
@@ -106,7 +106,7 @@ namespace Obsalin
                 if (IntervalDetailMin.Text == "") IntervalDetailMin.Text = "16";
                 if (IntervalDetailMax.Text == "") IntervalDetailMax.Text = "18";
                 if (StringHelper.Right(FilterUrls.Text, 1) == ",") FilterUrls.Text = StringHelper.Left(FilterUrls.Text, FilterUrls.Text.Length - 1);
-                val = 3;
+                step = 3;
                 foreach (var box in new[] { IntervalListMin, IntervalListMax, IntervalNextPageMin, IntervalNextPageMax, IntervalDetailMin, IntervalDetailMax }) Convert.ToInt32(box.Text);
                 Session.Cfg.IsSaveOnlyHasPhone = IsSaveOnlyHasPhone.Checked;
                 Session.Cfg.IntervalListMin = Convert.ToInt32(IntervalListMin.Text);
@@ -120,7 +120,7 @@ namespace Obsalin
             }
             catch (Exception ex)
             {
-                App.Debug($"{val} - {ex.Message}", "FrmAutoRoSetting.btnOK_Click");
+                App.Debug($"{step} - {ex.Message}", "FrmAutoRoSetting.btnOK_Click");
                 DialogResult = DialogResult.None;
             }
         }
